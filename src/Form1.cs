@@ -677,28 +677,33 @@ namespace mimerex
             // Encord指定しておかないと変な文字が表示される場合がある
             reader = new StreamReader(httpLogStream, System.Text.Encoding.Default);
 
-            // 取得したサイト情報を読み取る
-            readSize = reader.Read(readBuff, 0, checked((int)buffSize));
-
-            // 残りを全て取得
-            while (readSize > 0)
+            try
             {
-
-                // 全取得サイズ分ストリーム変数にセットしていく
-                string chunk = new string(readBuff, 0, readSize);
-                responseString += chunk;
-
-                // 次を読みこませるために初期化しておく
-                readBuff = new char[checked(buffSize + 1)];
-
-                // 次を取得
+                // 取得したサイト情報を読み取る
                 readSize = reader.Read(readBuff, 0, checked((int)buffSize));
-            }
 
-            // ストリームを閉じておく
-            reader.Close();
-            httpLogStream.Close();
-            httpWebResponse.Close();
+                // 残りを全て取得
+                while (readSize > 0)
+                {
+
+                    // 全取得サイズ分ストリーム変数にセットしていく
+                    string chunk = new string(readBuff, 0, readSize);
+                    responseString += chunk;
+
+                    // 次を読みこませるために初期化しておく
+                    readBuff = new char[checked(buffSize + 1)];
+
+                    // 次を取得
+                    readSize = reader.Read(readBuff, 0, checked((int)buffSize));
+                }
+            }
+            finally
+            {
+                // ストリームを閉じておく
+                reader.Close();
+                httpLogStream.Close();
+                httpWebResponse.Close();
+            }
 
         }
     }
