@@ -645,15 +645,15 @@ namespace mimerex
             StreamReader reader;
             int readSize;
             {
-                var withBlock = (HttpWebRequest)HttpWebRequest.Create(uri);
+                var request = (HttpWebRequest)HttpWebRequest.Create(uri);
 
-                withBlock.ContentType = "multipart/form-data; boundary=" + boundary;
+                request.ContentType = "multipart/form-data; boundary=" + boundary;
 
-                withBlock.ContentLength = headerBytes.Length + new FileInfo(filePath).Length + footerBytes.Length;
+                request.ContentLength = headerBytes.Length + new FileInfo(filePath).Length + footerBytes.Length;
 
-                withBlock.Method = "POST";
+                request.Method = "POST";
 
-                upStream = withBlock.GetRequestStream();
+                upStream = request.GetRequestStream();
                 try
                 {
                     upStream.Write(headerBytes, 0, headerBytes.Length);
@@ -668,7 +668,7 @@ namespace mimerex
                 }
 
                 // 結果を受け取る
-                httpWebResponse = (HttpWebResponse)withBlock.GetResponse();
+                httpWebResponse = (HttpWebResponse)request.GetResponse();
             }
 
             // 結果ストリームを取得しておく
