@@ -615,7 +615,7 @@ namespace mimerex
             string filePath = source;
 
             string boundary;
-            var buff = new StringBuilder();
+            StringBuilder buff;
             byte[] headerBytes;
             byte[] footerBytes;
             byte[] uploadData;
@@ -638,8 +638,8 @@ namespace mimerex
             // POSTのURL
             var uri = new System.Uri(url);
 
-            long buffSize = 512 * 6;
-            char[] readBuff = new char[checked(buffSize + 1)];
+            int buffSize = 512 * 6;
+            char[] readBuff = new char[buffSize + 1];
             HttpWebResponse httpWebResponse;
             Stream upStream;
             StreamReader reader;
@@ -680,7 +680,7 @@ namespace mimerex
             try
             {
                 // 取得したサイト情報を読み取る
-                readSize = reader.Read(readBuff, 0, checked((int)buffSize));
+                readSize = reader.Read(readBuff, 0, buffSize);
 
                 // 残りを全て取得
                 while (readSize > 0)
@@ -691,10 +691,10 @@ namespace mimerex
                     responseString += chunk;
 
                     // 次を読みこませるために初期化しておく
-                    readBuff = new char[checked(buffSize + 1)];
+                    readBuff = new char[buffSize + 1];
 
                     // 次を取得
-                    readSize = reader.Read(readBuff, 0, checked((int)buffSize));
+                    readSize = reader.Read(readBuff, 0, buffSize);
                 }
             }
             finally
