@@ -500,16 +500,16 @@ namespace mimerex
             [DebuggerNonUserCode()]
             set
             {
-                EventHandler EventHandler = Button1_Click_1;
+                EventHandler handler = Button1_Click_1;
                 if (_Button1 != null)
                 {
-                    _Button1.Click -= EventHandler;
+                    _Button1.Click -= handler;
                 }
 
                 _Button1 = value;
                 if (_Button1 != null)
                 {
-                    _Button1.Click += EventHandler;
+                    _Button1.Click += handler;
                 }
             }
         }
@@ -530,16 +530,16 @@ namespace mimerex
             [DebuggerNonUserCode()]
             set
             {
-                EventHandler EventHandler = Button3_Click;
+                EventHandler handler = Button3_Click;
                 if (_Button3 != null)
                 {
-                    _Button3.Click -= EventHandler;
+                    _Button3.Click -= handler;
                 }
 
                 _Button3 = value;
                 if (_Button3 != null)
                 {
-                    _Button3.Click += EventHandler;
+                    _Button3.Click += handler;
                 }
             }
         }
